@@ -153,7 +153,7 @@ public class AppMainManager : MonoBehaviour {
 	
 	public void GamePlayBGMLoad(int CurrentLevel)
 	{
-		// Levels fall in bands of 15, for example level 47 gives Stage3. Levels 106 to 200 all use
+		// Levels fall in bands of 15, for example level 47 gives Stage4. Levels 106 to 200 all use
 		// Stage8, zero or negative uses Stage1, and 201 or more calls nothing, so the current
 		// sound set stays loaded.
 		if(CurrentLevel < 16)
@@ -317,6 +317,7 @@ public class AppMainManager : MonoBehaviour {
             // NextLoadScene is kept here because the loading scene still needs the target.
             case "_LoadScene":
                 uGUI_EffectCanvas.Instance.setActivS (false);
+                StartCoroutine (Load_ActivityIndicator ());
                 break;
             case "_InitScene":
                 NextLoadScene = string.Empty;
