@@ -223,7 +223,7 @@ public class MessageBox :	MessageBox_Manager
 			if(null != EventObj) {
 				goTapButton.SetActive(false);
 				goMessageBoxParent.SetActive(false);
-				SwitchEventType = "illust_03_2";
+				SwitchEventType = "illust_03_2_End";
 				uGUI_EffectCanvas.Instance.Alpha[0].MoveAlpha_SetData(
 						255,
 						0,
