@@ -35,8 +35,10 @@ public class LobiManager : MonoBehaviour {
 
     void SendRankingCallback(string message) {
         // ランキングの送信結果です
+        Debug.Log("SendRankingCallback >> " + message);
     }
 
     void GetRankingListCallback(string message) {
+        Debug.Log("GetRankingListCallback >> " + message);
     }
 }
