@@ -214,7 +214,7 @@ public class AppMainManager : MonoBehaviour {
 								if(AdsManager.instance.CheckShowVideo()){
 									Popup_Manager.Instance.PlayPopUp("Popup_Movi");
 								}
-							}catch(System.NullReferenceException ex){
+							}catch(System.NullReferenceException){
 								Debug.Log("NullReferenceException >> MapItem_Manager ");
 							}
 							// Returning here skips the interstitial roll below.
@@ -225,13 +225,13 @@ public class AppMainManager : MonoBehaviour {
 								if(AdsManager.instance.CheckShowVideo()){
 									Popup_WinMenu.Instance.View_GiftBox ();
 								}
-							}catch(System.NullReferenceException ex){
+							}catch(System.NullReferenceException){
 								Debug.Log("NullReferenceException >> Popup_WinMenu ");
 							}
 							return;
 							
 					}
-				}catch(System.NullReferenceException ex){
+				}catch(System.NullReferenceException){
 					Debug.Log("NullReferenceException >> Popup_Movi");
 				}
 			}
@@ -249,7 +249,7 @@ public class AppMainManager : MonoBehaviour {
 		{
 			try{
 				AdsManager.instance.ctrlShowInters(false, 9999f);
-			}catch(System.NullReferenceException ex){
+			}catch(System.NullReferenceException){
 				Debug.Log("NullReferenceException >> AdsManager.instance.ctrlShowInters");
 			}
 		}
@@ -278,7 +278,7 @@ public class AppMainManager : MonoBehaviour {
                     case "LevelSelect":
                         try{
                             MapItem_Manager.Instance.ItemView_Bom();
-                        }catch(System.NullReferenceException ex){
+                        }catch(System.NullReferenceException){
                             Debug.Log("NullReferenceException >> MapItem_Manager ");
                         }
                         break;
@@ -287,7 +287,7 @@ public class AppMainManager : MonoBehaviour {
                         try{
                             Popup_WinMenu.Instance.Ad_GiftBox_Act = false;
                             GameSceneController.Instance.BomButtonSetting(TotalBom);
-                        }catch(System.NullReferenceException ex){
+                        }catch(System.NullReferenceException){
                             Debug.Log("NullReferenceException >> Popup_WinMenu ");
                         }
                         break;
@@ -362,7 +362,7 @@ public class AppMainManager : MonoBehaviour {
         if(SceneFadeFlg) {
 			// Fades from 0 to 255, then calls Ef_SceneLoad on this object by name, so that method
 			// must keep this exact name.
-			uGUI_EffectCanvas.Instance.Alpha[1].MoveAlpha_SetData(0, 255, base.gameObject, "Ef_SceneLoad", 8);
+			uGUI_EffectCanvas.Instance.Alpha[1].MoveAlpha_SetData(0, 255, gameObject, "Ef_SceneLoad", 8);
 		}else{
 			SceneLoad(NextLoadScene);
 		}
