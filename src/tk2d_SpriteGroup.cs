@@ -31,16 +31,13 @@ public class tk2d_SpriteGroup : MonoBehaviour
 		// Clearing first keeps a repeated call from adding sprites twice. Sprites created later
 		// are missed until this runs again.
 		tk2dSpriteList.Clear ();
-		tk2dSprite[] tk2dSpriteT;
         // Inactive children are included.
-        tk2dSpriteT = this.gameObject.transform.gameObject.GetComponentsInChildren<tk2dSprite>(true);
+        tk2dSprite[] ChildSprites = gameObject.GetComponentsInChildren<tk2dSprite>(true);
 
-        tk2dSprite T2;
-        for (int i = 0; i < tk2dSpriteT.Length; i++)
+        for (int i = 0; i < ChildSprites.Length; i++)
         {
-			T2 = tk2dSpriteT[i];
-            if (T2 != null)
-                tk2dSpriteList.Add(T2);
+            if (ChildSprites[i] != null)
+                tk2dSpriteList.Add(ChildSprites[i]);
         }
 	}
 
@@ -51,7 +48,7 @@ public class tk2d_SpriteGroup : MonoBehaviour
 		Layer_Name = LayerList_Name[LayerIndex];
         //-----Change layer name-----
         for (int i =0; i < tk2dSpriteList.Count; i++){
-			tk2dSpriteList[i].transform.GetComponent<Renderer>().sortingLayerName = Layer_Name;
+			tk2dSpriteList[i].GetComponent<Renderer>().sortingLayerName = Layer_Name;
 		}
 	}
 
