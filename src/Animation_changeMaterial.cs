@@ -26,11 +26,9 @@ public class Animation_changeMaterial : MonoBehaviour
     /// </summary>
     public void ChangeMaterial(enum_MaterialType M_Type)
     {
-        GameObject tk2dSpriteRoot = this.gameObject;
-
         // Passing true includes inactive children, so hidden sprites switch too and stay
         // consistent when shown.
-        MeshRenderer[] CS_MeshRenderer = tk2dSpriteRoot.transform.GetComponentsInChildren<MeshRenderer>(true);
+        MeshRenderer[] CS_MeshRenderer = GetComponentsInChildren<MeshRenderer>(true);
         
         for (int i = 0; i < CS_MeshRenderer.Length; i++)
         {
@@ -63,7 +61,5 @@ public class Animation_changeMaterial : MonoBehaviour
                 }
             }
         }
-        tk2dSpriteRoot = null;
-        CS_MeshRenderer = null;
     }
 }
